@@ -1,6 +1,7 @@
 // The host's part: what Unity does for the game's scripts. It starts the game, plays commands
 // (click, tap, drag, key, enter, rest, wait) and says what the screen shows.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -24,15 +25,26 @@ public static class Game {
 		EngineHost.Frame();
 	}
 
-	/// <summary>Static fields of the game's classes start as in a new process.</summary>
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	/// <summary>Static fields of the game's classes start as in a new process: as first read, arrays and lists copied.</summary>
 	static void ResetStatics () {
-		foreach (Type type in typeof(GameController).Assembly.GetTypes()) {
-			if (type.IsGenericTypeDefinition) continue;
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+		if (initialStatics == null) {
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(GameController).Assembly.GetTypes()) {
+				if (type.IsGenericTypeDefinition) continue;
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+					if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = Copy(f.GetValue(null));
+				}
 			}
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
 		}
+		foreach (KeyValuePair<FieldInfo, object> field in initialStatics) field.Key.SetValue(null, Copy(field.Value));
+	}
+
+	static object Copy (object value) {
+		if (value is Array) return ((Array)value).Clone();
+		if (value is IList) return Activator.CreateInstance(value.GetType(), value);
+		return value;
 	}
 
 	/// <summary>Plays one command line; false when it is not understood.</summary>

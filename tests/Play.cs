@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh through the host, with its own saved preferences, reads what the
+/// stand-ins print, and fails if a script threw.
+/// </summary>
+public abstract class Play : IDisposable {
+	readonly TextWriter console = Console.Out;
+	protected readonly StringWriter output = new StringWriter();
+	protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+	protected Play () {
+		Console.SetOut(output);
+		UnityEngine.Random.InitState(7);
+		Game.Launch(prefs);
+	}
+
+	/// <summary>A new start of the app on the same saved preferences.</summary>
+	protected void Restart () { Game.Launch(prefs); }
+
+	protected void Do (params string[] commands) {
+		foreach (string command in commands) Assert.True(Game.Play(command), command);
+	}
+
+	protected static GameObject Find (string name) { return Game.Find(name); }
+
+	protected static string Text (string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
+	/// <summary>A private field of a script, as the scene file or the debugger sees it.</summary>
+	protected static object Get (object target, string field) {
+		Type type = target as Type ?? target.GetType();
+		for (Type t = type; t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target is Type ? null : target);
+		}
+		throw new ArgumentException(field);
+	}
+
+	protected static void Set (object target, string field, object value) { Scenes.Set(target, field, value); }
+
+	public void Dispose () {
+		Console.SetOut(console);
+		File.Delete(prefs);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+}
