@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -29,6 +30,22 @@ public abstract class Play : IDisposable {
 	}
 
 	protected static GameObject Find (string name) { return Game.Find(name); }
+
+	protected void ToMainScene () { Do("click toMainGame", "wait 2"); }
+
+	protected static GameObject[] Active (string tag) { return EngineHost.Objects.Where(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray(); }
+
+	/// <summary>Makes the slot's next draw the yaku of that index, in every level and mode table.</summary>
+	protected static void ForceYaku (int index) {
+		var rows = new int[3][];
+		for (int i = 0; i < 3; i++) {
+			rows[i] = new int[6];
+			rows[i][index] = 1000;
+		}
+		SlotController slot = Find("SlotController").GetComponent<SlotController>();
+		Set(slot, "yakuProb", rows);
+		Set(slot, "yakuProb_kakuhen", rows);
+	}
 
 	protected static string Text (string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 

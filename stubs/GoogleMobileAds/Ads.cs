@@ -142,6 +142,7 @@ namespace GoogleMobileAds.Api {
 
 		public void LoadAd (AdRequest request, string adUnitId) {
 			AdQueue.Load(adUnitId, () => loaded = true, message => {
+				Console.WriteLine("[ad] rewarded video failed to load: " + message);
 				if (OnAdFailedToLoad != null)
 					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = message });
 			});
