@@ -41,3 +41,65 @@ public class MainSceneTests : Play {
 		Assert.Equal("red", Find("StockLamp10").GetComponent<Renderer>().sharedMaterial.name);
 	}
 }
+
+public class SlotTests : Play {
+	SlotController Slot { get { return Find("SlotController").GetComponent<SlotController>(); } }
+
+	int[] Payline () {
+		var numbers = (int[,])Get(Slot, "reelNumber");
+		return new[] { numbers[0, 2], numbers[1, 2], numbers[2, 2] };
+	}
+
+	[Fact]
+	public void AStockSpinsTheReelsToTheDrawAndTheEvenPaylinePays () {
+		ToMainScene();
+		ForceYaku(0);
+		Do("tap 200 300", "enter Checker Medal", "wait 1");
+		Assert.True(SlotController.getSlotRunning());
+		WaitUntil(() => !SlotController.getSlotRunning());
+		Assert.Equal((int[])Get(Slot, "number"), Payline());
+		Assert.Contains("[sound] hit", output.ToString());
+		Assert.Equal(149, GameController.medal);
+		Assert.Equal(1, Find("SlotStep").GetComponent<SlotStepManager>().Count());
+	}
+
+	void Spin (int yaku) {
+		ForceYaku(yaku);
+		Do("tap 200 300", "enter Checker Medal", "wait 1");
+		WaitUntil(() => !SlotController.getSlotRunning() || EngineHost.ActiveScene != "MainScene");
+	}
+
+	[Fact]
+	public void OddEntersKakuhenTheBallSymbolDropsABallAndEvenEndsKakuhen () {
+		ToMainScene();
+		Spin(1);
+		Assert.Equal(SlotController.SlotMode.Kakuhen, SlotController.getSlotMode());
+		Assert.NotNull(Find("KakuhenText"));
+		Assert.Equal(149, GameController.medal);
+		Spin(2);
+		Assert.Single(Active("Ball"));
+		Spin(0);
+		Assert.Equal(SlotController.SlotMode.Normal, SlotController.getSlotMode());
+		Assert.Null(Find("KakuhenText"));
+	}
+
+	[Theory]
+	[InlineData(5, "JPC")]
+	[InlineData(4, "FC")]
+	[InlineData(3, "LC")]
+	public void SevenElevenAndTwelveGoToTheirScenes (int yaku, string scene) {
+		ToMainScene();
+		Spin(yaku);
+		Assert.Equal(scene, EngineHost.ActiveScene);
+	}
+
+	[Fact]
+	public void TheSeventhBonusStepGoesToBC () {
+		ToMainScene();
+		Do("click showDebugBar");
+		for (int i = 0; i < 6; i++) Do("click slotStepPlus");
+		Spin(0);
+		Assert.Equal("BC", EngineHost.ActiveScene);
+		Assert.Equal(0, SaveData.GetInt("SAVE_SLOT_STEP_COUNT", -1));
+	}
+}

@@ -31,6 +31,12 @@ public abstract class Play : IDisposable {
 
 	protected static GameObject Find (string name) { return Game.Find(name); }
 
+	/// <summary>Lets the game run until the condition holds, a minute at most.</summary>
+	protected static void WaitUntil (Func<bool> condition) {
+		for (int i = 0; i < 3600 && !condition(); i++) EngineHost.Frame();
+		Assert.True(condition());
+	}
+
 	protected void ToMainScene () { Do("click toMainGame", "wait 2"); }
 
 	protected static GameObject[] Active (string tag) { return EngineHost.Objects.Where(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray(); }
