@@ -21,7 +21,6 @@ namespace UnityEngine {
 
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 
 		bool playing, paused;

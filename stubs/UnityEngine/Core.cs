@@ -7,7 +7,6 @@ namespace UnityEngine {
 	public struct Vector2 {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString () { return "(" + x + ", " + y + ")"; }
@@ -19,7 +18,6 @@ namespace UnityEngine {
 		public Vector3 (float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -39,7 +37,6 @@ namespace UnityEngine {
 			return a + (b - a) * t;
 		}
 		public static float Pow (float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 	}
 
 	public static class Random {
@@ -55,7 +52,6 @@ namespace UnityEngine {
 	public static class Debug {
 		public static void Log (object message) { Console.WriteLine("[log] " + message); }
 		public static void LogError (object message) { Console.WriteLine("[error] " + message); }
-		public static void LogWarning (object message) { Console.WriteLine("[warning] " + message); }
 	}
 
 	public static class Time {
@@ -66,7 +62,6 @@ namespace UnityEngine {
 		public static float unscaledDeltaTime { get { return frame; } }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static int frameCount { get { return EngineHost.FrameCount; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -77,7 +72,7 @@ namespace UnityEngine {
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input {
 		static readonly List<Touch> touches = new List<Touch>();

@@ -229,12 +229,6 @@ namespace UnityEngine {
 			return co;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner) {
-			foreach (Coroutine co in coroutines) {
-				if (co.owner == owner) co.done = true;
-			}
-		}
-
 		/// <summary>Runs the routine to its next yield and records what it waits for.</summary>
 		static void Step (Coroutine co) {
 			bool more;
@@ -285,7 +279,7 @@ namespace UnityEngine {
 		static void DestroyTree (GameObject go) {
 			foreach (Transform child in go.transform) DestroyTree(child.gameObject);
 			foreach (Component c in go.components.ToArray()) {
-				if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy", null);
+				if (c.awoken && c is Behaviour) Call(c, "OnDestroy", null);
 				c.destroyed = true;
 			}
 			go.destroyed = true;

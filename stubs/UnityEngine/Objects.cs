@@ -216,9 +216,6 @@ namespace UnityEngine {
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
 
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines () { EngineHost.StopCoroutines(this); }
-		public static void print (object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -239,7 +236,6 @@ namespace UnityEngine {
 			get { return new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)); }
 			set { euler = value; }
 		}
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 
 		static float Wrap (float angle) {
 			angle %= 360f;
@@ -262,11 +258,8 @@ namespace UnityEngine {
 		}
 
 		public void Rotate (float x, float y, float z) { euler += new Vector3(x, y, z); }
-		public void Rotate (Vector3 angles) { euler += angles; }
 		public void Translate (float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-		public void Translate (Vector3 translation) { localPosition += translation; }
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
 
 		/// <summary>A direct child of that name, or null.</summary>
@@ -276,7 +269,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public Transform Find (string childName) { return FindChild(childName); }
 
 		public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
 	}

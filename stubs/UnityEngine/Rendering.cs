@@ -70,7 +70,6 @@ namespace UnityEngine {
 		// Stand-in constructor: a blank sprite of that size (one unit a pixel).
 		public Sprite (float width, float height) { size = new Rect(0, 0, width, height); }
 
-		public Rect rect { get { return size; } }
 		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(size.width, size.height, 0)); } }
 	}
 

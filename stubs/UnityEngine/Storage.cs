@@ -54,16 +54,6 @@ namespace UnityEngine {
 			Values().strings[key] = value;
 		}
 
-		public static bool HasKey (string key) {
-			return Values().ints.ContainsKey(key) || Values().strings.ContainsKey(key);
-		}
-
-		// Empties what is held; the file follows at the next Save.
-		public static void DeleteAll () {
-			Values().ints.Clear();
-			Values().strings.Clear();
-		}
-
 		public static void Save () {
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values(), new JsonSerializerOptions { WriteIndented = true }));
 		}
