@@ -69,7 +69,8 @@ public static class Game {
 
 	/// <summary>Clicks the active, interactable button of that name.</summary>
 	public static bool Click (string name) {
-		Button button = Find(name) == null ? null : Find(name).GetComponent<Button>();
+		GameObject go = Find(name);
+		Button button = go == null ? null : go.GetComponent<Button>();
 		if (button == null || !button.interactable || !button.enabled) {
 			Console.WriteLine("no button " + name + " to click");
 			return false;

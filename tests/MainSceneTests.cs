@@ -65,8 +65,7 @@ public class SlotTests : Play {
 
 	void Spin (int yaku) {
 		ForceYaku(yaku);
-		Do("tap 200 300", "enter Checker Medal", "wait 1");
-		WaitUntil(() => !SlotController.getSlotRunning() || EngineHost.ActiveScene != "MainScene");
+		Spin();
 	}
 
 	[Fact]
@@ -125,8 +124,7 @@ public class MainScreenTests : Play {
 
 	void SpinPremium (int index) {
 		ForcePremium(index);
-		Do("tap 200 300", "enter Checker Medal", "wait 1");
-		WaitUntil(() => !SlotController.getSlotRunning() || EngineHost.ActiveScene != "MainScene");
+		Spin();
 	}
 
 	[Fact]

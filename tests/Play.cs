@@ -41,6 +41,12 @@ public abstract class Play : IDisposable {
 
 	protected static GameObject[] Active (string tag) { return EngineHost.Objects.Where(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray(); }
 
+	/// <summary>A medal through the checker, and the game run until that spin ends or leaves the scene.</summary>
+	protected void Spin () {
+		Do("tap 200 300", "enter Checker Medal", "wait 1");
+		WaitUntil(() => !SlotController.getSlotRunning() || EngineHost.ActiveScene != "MainScene");
+	}
+
 	/// <summary>Makes the slot's next draw the yaku of that index, in every level and mode table.</summary>
 	protected static void ForceYaku (int index) {
 		var rows = new int[3][];

@@ -109,7 +109,7 @@ namespace UnityEngine {
 				Step(co);
 			}
 			coroutines.RemoveAll(co => co.done || !Alive(co.owner));
-			foreach (MonoBehaviour mb in Behaviours()) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.started && mb.isActiveAndEnabled) Call(mb, "OnGUI", null);
 			}
 			ProcessDestroyQueue();
