@@ -23,6 +23,12 @@ public class DailyBonus : MonoBehaviour
 		StartCoroutine(checkDailyBonusAvailable());
 	}
 
+	void OnDisable ()
+	{
+		// Deactivation stops the waiting check: let the next one run.
+		isCheckDailyBonusAvailableRunning = false;
+	}
+
 	private IEnumerator checkDailyBonusAvailable()
 	{
 		if(isCheckDailyBonusAvailableRunning)

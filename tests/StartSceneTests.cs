@@ -31,7 +31,7 @@ public class StartSceneTests : Play {
 
 	[Fact]
 	public void DailyBonusWatchGivesMedalsOncePerDay () {
-		Do("click showDailyBonusBoard", "wait 1.5");
+		Do("click showDailyBonusBoard", "wait 1.5", "click closeDailyBonusBoard", "click showDailyBonusBoard");
 		Do("click dailyBonuPushWatch", "wait 0.5");
 		Assert.Equal(200, GameController.medal);
 		Assert.Contains("100 medals", Text("MessagePanelText"));
@@ -41,6 +41,11 @@ public class StartSceneTests : Play {
 		Assert.False(Find("dailyBonuPushWatch").GetComponent<Button>().interactable);
 		Do("click closeDailyBonusBoard");
 		Assert.Null(Find("DailyBonusBoard"));
+		Restart();
+		Do("click showDailyBonusBoard");
+		Assert.False(Game.Play("click dailyBonuPushWatch"));
+		Do("wait 1.5");
+		Assert.False(Find("dailyBonuPushWatch").GetComponent<Button>().interactable);
 	}
 
 	[Fact]
