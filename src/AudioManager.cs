@@ -43,6 +43,8 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void loadBGM (AUDIO_SCENE scene) {
+		// The music of the set before this one ends here; the scene plays its own, or none.
+		bgmSource.Stop();
 		switch (scene) {
 		case AUDIO_SCENE.MAIN:
 			bgm = bgm_main;

@@ -160,6 +160,7 @@ public class MainScreenTests : Play {
 		Assert.Equal("PREMIUM MODE\nTOTAL\n130 WIN", Text("MessageText"));
 		Assert.Equal(130, SaveData.GetInt("SAVE_RECORD_TOP_PM_MEDALS", 0));
 		Assert.Null(Find("PMTotalText"));
+		Assert.DoesNotContain("music:", Game.Screen());
 	}
 
 	[Fact]
@@ -173,10 +174,15 @@ public class MainScreenTests : Play {
 		FadeManager.Instance.LoadLevel("MainScene");
 		Do("wait 8", "key Escape");
 		Assert.NotNull(Find("NoticeQuitBackKey"));
+		Do("click closeNoticeQuitBackKey", "wait 1");
+		Assert.Null(Find("NoticeQuitBackKey"));
 		Assert.False(Application.isQuitting);
+		Assert.Equal(SlotController.SlotMode.PremiumMode, SlotController.getSlotMode());
 		Do("click homeButton", "click toStartScene", "wait 2");
 		Assert.Equal("Start", EngineHost.ActiveScene);
 		Assert.Equal(SlotController.SlotMode.Normal, SlotController.getSlotMode());
+		ToMainScene();
+		Assert.DoesNotContain("music:", Game.Screen());
 	}
 
 	[Fact]
