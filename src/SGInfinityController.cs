@@ -65,6 +65,7 @@ public class SGInfinityController : MonoBehaviour {
 		// Read again after the random turn, so shotBall returns the ball to where it stands now.
 		ball_pos = ball.transform.position;
 		ball_rb = ball.GetComponent<Rigidbody>();
+		setLump ();
 
 		yield return new WaitForSeconds (2f);
 		SingletonMonoBehaviour<MessageManager>.Instance.showText ("INFINITY GAME", 3f, true);
@@ -114,8 +115,8 @@ public class SGInfinityController : MonoBehaviour {
 		if (isSleepBallRunning) {
 			yield break;
 		}
-		yield return new WaitForSeconds (2f);
 		isSleepBallRunning = true;
+		yield return new WaitForSeconds (2f);
 		// A ball resting off the pockets is put back at the start and woken up.
 		if (ball_rb.IsSleeping ()) {
 			yield return new WaitForSeconds (1f);

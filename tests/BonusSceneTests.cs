@@ -181,10 +181,22 @@ public class BonusSceneTests : Play {
 	public void SGInfinityAddsItsPocketsUntilPocketOneAndPaysTheTotalTimesTheOdds () {
 		SaveData.SetInt("SAVE_RECORD_TOP_SG_INFINITY_MEDALS", 100);
 		LoadScene("SG_INFINITY");
+		string[] colors = { "off", "green", "blue", "red", "blue", "green" };
+		for (int i = 0; i < 6; i++) {
+			foreach (Transform lamp in Find("Light" + (i + 1)).transform) Assert.Equal(colors[i], lamp.GetComponent<Renderer>().material.name);
+		}
 		GameController.setOdds(3);
 		Do("wait 2.1");
 		Assert.Equal("INFINITY GAME", Text("MessageText"));
 		Do("wait 3");
+		GameObject ball = Find("Ball");
+		Vector3 start = ball.transform.position, away = new Vector3(3, 0, 0);
+		ball.transform.position = away;
+		Do("rest Ball");
+		WaitUntil(() => ball.transform.position == start);
+		ball.transform.position = away;
+		Do("wait 1.5");
+		Assert.Equal(away, ball.transform.position);
 		Do("enter SG4 Ball", "wait 7", "enter SG2 Ball", "wait 7");
 		Assert.Equal("TOTAL : 0070", Text("TotalText"));
 		Do("enter SG1 Ball", "wait 2.1");
