@@ -137,7 +137,7 @@ public static class Game {
 	/// <summary>The first active object of that name.</summary>
 	public static GameObject Find (string name) { return GameObject.Find(name); }
 
-	/// <summary>What the screen shows: the scene, each active text, an active logo, the music playing.</summary>
+	/// <summary>What the screen shows: the scene, each active text, an active logo, the music playing, the lamps, the reels' payline, the field, the buttons.</summary>
 	public static string Screen () {
 		var sb = new StringBuilder("== " + EngineHost.ActiveScene + "\n");
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy)) {
@@ -147,7 +147,17 @@ public static class Game {
 			if (logo != null && logo.texture != null) sb.Append("logo: " + logo.texture.name + "\n");
 			AudioSource source = go.GetComponent<AudioSource>();
 			if (source != null && source.loop && source.isPlaying && source.clip != null) sb.Append("music: " + source.clip.name + "\n");
+			var lamps = go.transform.Cast<Transform>().Select(t => t.GetComponent<Renderer>()).Where(r => r != null && r.material != null).ToList();
+			if (lamps.Count > 0) sb.Append(go.name + ": " + string.Join(" ", lamps.Select(r => r.material.name)) + "\n");
 		}
+		if (EngineHost.ActiveScene == "MainScene") {
+			if (Find("Reel1").transform.Cast<Transform>().Any()) sb.Append("reels: " + string.Join(" ", Enumerable.Range(1, 3).Select(i => Find("Reel" + i).transform
+				.Cast<Transform>().OrderBy(t => Math.Abs(t.localPosition.y)).First().GetComponent<SpriteRenderer>().sprite.name)) + "\n");
+			Func<string, int> count = tag => EngineHost.Objects.Count(o => o.activeInHierarchy && o.CompareTag(tag));
+			sb.Append("field: " + count("Medal") + " medals, " + count("Ball") + " balls, " + count("SPBall") + " SP balls\n");
+		}
+		var buttons = EngineHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable);
+		sb.Append("buttons: " + string.Join(" ", buttons.Select(b => b.name).Distinct()) + "\n");
 		return sb.ToString();
 	}
 }

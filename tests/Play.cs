@@ -19,11 +19,14 @@ public abstract class Play : IDisposable {
 	protected Play () {
 		Console.SetOut(output);
 		UnityEngine.Random.InitState(7);
-		Game.Launch(prefs);
+		Restart();
 	}
 
-	/// <summary>A new start of the app on the same saved preferences.</summary>
-	protected void Restart () { Game.Launch(prefs); }
+	/// <summary>A new start of the app on the same saved preferences, on a phone set to English.</summary>
+	protected void Restart () {
+		Game.Launch(prefs);
+		Application.systemLanguage = SystemLanguage.English;
+	}
 
 	protected void Do (params string[] commands) {
 		foreach (string command in commands) Assert.True(Game.Play(command), command);

@@ -96,8 +96,11 @@ namespace UnityEngine {
 	public enum SystemLanguage { English, Japanese }
 
 	public static class Application {
-		/// <summary>Set by the host: the phone's language.</summary>
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		/// <summary>The phone's language: Japanese when the system's is, else English; read again at each start.</summary>
+		public static SystemLanguage systemLanguage = SystemsLanguage();
+		internal static SystemLanguage SystemsLanguage () {
+			return System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English;
+		}
 		public static bool isQuitting { get; internal set; }
 		public static void Quit () {
 			Console.WriteLine("[app] quit");

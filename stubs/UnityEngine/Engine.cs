@@ -141,7 +141,7 @@ namespace UnityEngine {
 			Time.timeScale = 1f;
 			Input.Clear();
 			Application.isQuitting = false;
-			Application.systemLanguage = SystemLanguage.English;
+			Application.systemLanguage = Application.SystemsLanguage();
 			OnFrame = null;
 			if (Cleared != null) Cleared();
 		}
