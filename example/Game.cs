@@ -71,7 +71,7 @@ public static class Game {
 	public static bool Click (string name) {
 		GameObject go = Find(name);
 		Button button = go == null ? null : go.GetComponent<Button>();
-		if (button == null || !button.interactable || !button.enabled) {
+		if (!Clickable(button)) {
 			Console.WriteLine("no button " + name + " to click");
 			return false;
 		}
@@ -79,6 +79,8 @@ public static class Game {
 		EngineHost.Frame();
 		return true;
 	}
+
+	static bool Clickable (Button button) { return button != null && button.interactable && button.enabled; }
 
 	/// <summary>A touch that begins and ends at that pixel (y from the bottom, as Unity counts).</summary>
 	public static bool Tap (float x, float y) {
@@ -156,7 +158,7 @@ public static class Game {
 			Func<string, int> count = tag => EngineHost.Objects.Count(o => o.activeInHierarchy && o.CompareTag(tag));
 			sb.Append("field: " + count("Medal") + " medals, " + count("Ball") + " balls, " + count("SPBall") + " SP balls\n");
 		}
-		var buttons = EngineHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Button>()).Where(b => b != null && b.enabled && b.interactable);
+		var buttons = EngineHost.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Button>()).Where(Clickable);
 		sb.Append("buttons: " + string.Join(" ", buttons.Select(b => b.name).Distinct()) + "\n");
 		return sb.ToString();
 	}

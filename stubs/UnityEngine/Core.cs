@@ -97,8 +97,8 @@ namespace UnityEngine {
 
 	public static class Application {
 		/// <summary>The phone's language: Japanese when the system's is, else English; read again at each start.</summary>
-		public static SystemLanguage systemLanguage = SystemsLanguage();
-		internal static SystemLanguage SystemsLanguage () {
+		public static SystemLanguage systemLanguage = ReadSystemLanguage();
+		internal static SystemLanguage ReadSystemLanguage () {
 			return System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English;
 		}
 		public static bool isQuitting { get; internal set; }

@@ -141,7 +141,7 @@ namespace UnityEngine {
 			Time.timeScale = 1f;
 			Input.Clear();
 			Application.isQuitting = false;
-			Application.systemLanguage = Application.SystemsLanguage();
+			Application.systemLanguage = Application.ReadSystemLanguage();
 			OnFrame = null;
 			if (Cleared != null) Cleared();
 		}
