@@ -21,6 +21,7 @@ public class MainButtonManager : MonoBehaviour {
 	public void toStartScene () {
 		// Premium mode is ended first so the save that follows is taken after it.
 		SlotController.finishPremiumModeForcibly();
+		AudioManager.Instance.stopBGM();
 		SaveManager.Instance.saveAll();
 		FadeManager.Instance.LoadLevel("Start");
 	}

@@ -181,6 +181,7 @@ public class MainScreenTests : Play {
 		Do("click homeButton", "click toStartScene", "wait 2");
 		Assert.Equal("Start", EngineHost.ActiveScene);
 		Assert.Equal(SlotController.SlotMode.Normal, SlotController.getSlotMode());
+		Assert.DoesNotContain("music:", Game.Screen());
 		ToMainScene();
 		Assert.DoesNotContain("music:", Game.Screen());
 	}
