@@ -24,6 +24,7 @@ public class AdMobRewardManager : MonoBehaviour {
 	void Awake () {
 		if (Instance != null){
 			Destroy(gameObject);
+			return;
 		} else {
 			Instance = this;
 		}

@@ -11,6 +11,7 @@ public class GuideTap : MonoBehaviour {
 	const string SAVE_GUIDE_TAP_KEY = "SAVE_GUIDE_TAP_KEY";
 
 	private Image image;
+	private Tween pulse;
 	void Start () {
 		int guideTap = PlayerPrefs.GetInt(SAVE_GUIDE_TAP_KEY, 0);
 		if (guideTap != 0) {
@@ -18,8 +19,8 @@ public class GuideTap : MonoBehaviour {
 			return;
 		}
 		image = transform.GetComponent<Image>();
-		// Pulses alpha up to 1 and back, looping without end.
-		DOTween.ToAlpha(
+		// Pulses alpha up to 1 and back, looping until the tap or the object's end.
+		pulse = DOTween.ToAlpha(
 			() => image.color,
 			color => image.color = color,
 			1f,       // 変更後の透過度
@@ -28,6 +29,7 @@ public class GuideTap : MonoBehaviour {
 	}
 
 	public void Tap () {
+		pulse.Kill();
 		DOTween.ToAlpha(
 			() => image.color,
 			color => image.color = color,
@@ -40,5 +42,10 @@ public class GuideTap : MonoBehaviour {
 		);
 		PlayerPrefs.SetInt(SAVE_GUIDE_TAP_KEY,1);
 		PlayerPrefs.Save();
+	}
+
+	void OnDestroy () {
+		if (pulse != null)
+			pulse.Kill();
 	}
 }

@@ -37,4 +37,10 @@ public class LowResoCamera : MonoBehaviour
 		commandBuffer.Blit( renderTexture, BuiltinRenderTextureType.CurrentActive );
 		camera2.AddCommandBuffer( CameraEvent.AfterEverything, commandBuffer );
 	}
+
+	void OnDestroy()
+	{
+		Destroy( renderTexture );
+		Destroy( material );
+	}
 }

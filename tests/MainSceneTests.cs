@@ -284,6 +284,9 @@ public class MainScreenTests : Play {
 		Assert.True(min < 0.05f && max > 0.95f);
 		Do("click Tap", "wait 0.5");
 		Assert.Null(Find("Tap"));
+		float alpha = hint.color.a;
+		Do("wait 1");
+		Assert.Equal(alpha, hint.color.a);
 		Restart();
 		ToMainScene();
 		Assert.Null(Find("Tap"));

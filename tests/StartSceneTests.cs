@@ -32,6 +32,7 @@ public class StartSceneTests : Play {
 	[Fact]
 	public void DailyBonusWatchGivesMedalsOncePerDay () {
 		Do("click showDailyBonusBoard", "wait 1.5", "click closeDailyBonusBoard", "click showDailyBonusBoard");
+		Scenes.Kept();  // a second copy of the kept managers, which destroys itself
 		Do("click dailyBonuPushWatch", "wait 0.5");
 		Assert.Equal(200, GameController.medal);
 		Assert.Contains("100 medals", Text("MessagePanelText"));

@@ -50,6 +50,9 @@ namespace DG.Tweening {
 			return this;
 		}
 
+		// Stops the tween where it is, without its OnComplete.
+		public void Kill () { running.Remove(this); }
+
 		static void Tick () {
 			foreach (Tween tween in running.ToArray()) {
 				if (!tween.Advance(Time.deltaTime)) {

@@ -267,11 +267,13 @@ namespace UnityEngine {
 					DestroyTree(go);
 					if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 					objects.Remove(go);
-				} else {
+				} else if (obj is Component) {
 					Component c = (Component)obj;
 					if (c.awoken) Call(c, "OnDestroy", null);
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
+				} else {
+					obj.destroyed = true;
 				}
 			}
 		}
