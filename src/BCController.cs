@@ -166,8 +166,8 @@ public class BCController : MonoBehaviour {
 				break;
 			}
 
-			foreach (Transform tweets in lights [i].transform) {
-				tweets.gameObject.GetComponent<Renderer> ().material = material;
+			foreach (Transform child in lights [i].transform) {
+				child.gameObject.GetComponent<Renderer> ().material = material;
 			}
 		}
 	}
@@ -197,14 +197,14 @@ public class BCController : MonoBehaviour {
 			break;
 		}
 
-		foreach (Transform tweets in lights [num].transform) {
-			tweets.gameObject.GetComponent<Renderer> ().material = material;
+		foreach (Transform child in lights [num].transform) {
+			child.gameObject.GetComponent<Renderer> ().material = material;
 		}
 	}
 
 	private void setLumpOff(int num){
-		foreach (Transform tweets in lights [num].transform) {
-			tweets.gameObject.GetComponent<Renderer> ().material = material_off;
+		foreach (Transform child in lights [num].transform) {
+			child.gameObject.GetComponent<Renderer> ().material = material_off;
 		}
 	}
 
