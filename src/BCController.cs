@@ -209,10 +209,7 @@ public class BCController : MonoBehaviour {
 	}
 
 	private Bonus getBonus(){
-		int num = -1;
-
-		num = Prob.GetRandomIndex (bonus_prob);
-		return (Bonus)num;
+		return (Bonus)Prob.GetRandomIndex (bonus_prob);
 	}
 
 	/// <summary>

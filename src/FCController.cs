@@ -250,11 +250,7 @@ public class FCController : MonoBehaviour
 
     FC_YAKU getFCYaku()
     {
-        int num = -1;
-
-        num = Prob.GetRandomIndex(fc_yaku_prob[fc_yaku_prob_level]);
-
-        return (FC_YAKU)num;
+        return (FC_YAKU)Prob.GetRandomIndex(fc_yaku_prob[fc_yaku_prob_level]);
     }
 
     void Update()

@@ -413,8 +413,7 @@ public class SlotController : MonoBehaviour
             /*-*-*-*-*- PM -*-*-*-*-*/
             if (slotMode == SlotMode.PremiumMode)
             {
-                SlotYakuPM yaku = SlotYakuPM.None;
-                yaku = getYakuPM();
+                SlotYakuPM yaku = getYakuPM();
                 // Reel numbers 1 to 9 are digits, 10 is the ball symbol and 11 the direct symbol.
                 // slotLength (12) is the medal symbol here and the lucky symbol in the other
                 // modes.
@@ -488,8 +487,7 @@ public class SlotController : MonoBehaviour
             /*-*-*-*-*- normal -*-*-*-*-*/
             else
             {
-                SlotYaku yaku = SlotYaku.None;
-                yaku = getYaku();
+                SlotYaku yaku = getYaku();
                 if (yaku == SlotYaku.Even)
                 {
                     // Index 0 to 3 into the four-entry table.
@@ -1295,10 +1293,7 @@ public class SlotController : MonoBehaviour
 
     private SlotYakuPM getYakuPM()
     {
-        int yaku = -1;
-        yaku = Prob.GetRandomIndex(this.yakuProb_pm);
-
-        return (SlotYakuPM)yaku;
+        return (SlotYakuPM)Prob.GetRandomIndex(this.yakuProb_pm);
     }
 
     /// <summary>
