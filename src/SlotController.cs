@@ -1174,7 +1174,7 @@ public class SlotController : MonoBehaviour
                 SaveManager.Instance.saveAll();
                 FadeManager.Instance.LoadLevel("FC", 1.0f);
             }
-            else if (reelNumber[1, 2] == 12)
+            else if (reelNumber[1, 2] == slotLength)
             { //medalPM
                 SingletonMonoBehaviour<MessageManager>.Instance.showText(pm_medalWin + "WIN!", 2.0f);
                 yield return new WaitForSeconds(2.0f);
@@ -1258,7 +1258,7 @@ public class SlotController : MonoBehaviour
             SaveManager.Instance.saveAll();
             FadeManager.Instance.LoadLevel("FC", 1.0f);
         }
-        else if (reelNumber[1, 2] == 12)
+        else if (reelNumber[1, 2] == slotLength)
         { //lucky
             SingletonMonoBehaviour<MessageManager>.Instance.showLogo(this.texture_lc, 540, 360, 1.0f, 3.0f);
             yield return new WaitForSeconds(0.9f);
