@@ -426,10 +426,10 @@ public class SlotController : MonoBehaviour
                 else if (yaku == SlotYakuPM.Num)
                 {
                     // Range with ints excludes the upper bound, giving 1 to 9.
-                    int temp = UnityEngine.Random.Range(1, 10);
-                    number[0] = temp;
-                    number[1] = temp;
-                    number[2] = temp;
+                    int digit = UnityEngine.Random.Range(1, 10);
+                    number[0] = digit;
+                    number[1] = digit;
+                    number[2] = digit;
                 }
                 else if (yaku == SlotYakuPM.Ball)
                 {
@@ -491,17 +491,17 @@ public class SlotController : MonoBehaviour
                 if (yaku == SlotYaku.Even)
                 {
                     // Index 0 to 3 into the four-entry table.
-                    int temp = UnityEngine.Random.Range(0, 4);
-                    number[0] = evenNum[temp];
-                    number[1] = evenNum[temp];
-                    number[2] = evenNum[temp];
+                    int index = UnityEngine.Random.Range(0, 4);
+                    number[0] = evenNum[index];
+                    number[1] = evenNum[index];
+                    number[2] = evenNum[index];
                 }
                 else if (yaku == SlotYaku.Odd)
                 {
-                    int temp = UnityEngine.Random.Range(0, 4);
-                    number[0] = oddNum[temp];
-                    number[1] = oddNum[temp];
-                    number[2] = oddNum[temp];
+                    int index = UnityEngine.Random.Range(0, 4);
+                    number[0] = oddNum[index];
+                    number[1] = oddNum[index];
+                    number[2] = oddNum[index];
                 }
                 else if (yaku == SlotYaku.Seven)
                 {
@@ -728,12 +728,12 @@ public class SlotController : MonoBehaviour
                         changeReelSprite(i, bottomItemNum[i], reelNumber[i, 4] - 1);
 
                         /*-*-*-*-*- 描画位置更新 -*-*-*-*-*/
-                        Vector3 temp = reelSpriteTransform[i, topItemNum[i]].localPosition;
+                        Vector3 topPos = reelSpriteTransform[i, topItemNum[i]].localPosition;
                         // Physical sprite slots rotate through 0 to 4 independently of the logical
                         // rows. The recycled sprite, already given the new top number's image,
                         // goes one row above the current top. The next slot index, wrapping 4 to
                         // 0, becomes the bottom.
-                        reelSpriteTransform[i, bottomItemNum[i]].localPosition = new Vector3(temp.x, temp.y + scaleY / reelY, temp.z);
+                        reelSpriteTransform[i, bottomItemNum[i]].localPosition = new Vector3(topPos.x, topPos.y + scaleY / reelY, topPos.z);
                         topItemNum[i] = bottomItemNum[i];
 
                         /*-*-*-*-*- 次に回転するアイテムの格納 -*-*-*-*-*/
@@ -1132,16 +1132,16 @@ public class SlotController : MonoBehaviour
                     {
                         // Picks each reel's payline sprite, (bottomItemNum + 2) mod 5: bottom 3
                         // gives 0, bottom 1 gives 3.
-                        int temp = bottomItemNum[j];
+                        int itemNum = bottomItemNum[j];
                         if (bottomItemNum[j] > 2)
                         {
-                            temp -= 3;
+                            itemNum -= 3;
                         }
                         else
                         {
-                            temp += 2;
+                            itemNum += 2;
                         }
-                        changeReelSprite(j, temp, reelNumber[1, 2] - 1);
+                        changeReelSprite(j, itemNum, reelNumber[1, 2] - 1);
                     }
                     if (Application.systemLanguage == SystemLanguage.Japanese)
                     {
