@@ -9,7 +9,7 @@ public class TouchManager : MonoBehaviour {
 
 	private MedalSpawner medalSpawnerLeft, medalSpawnerRight;
 	private Transform medalSpawnerLeftTransform, medalSpawnerRightTransform;
-	private float x,y,y2;
+	private float centerX,tapMaxY,swipeMaxY;
 
 	private UnityEngine.EventSystems.EventSystem _currentEventSystem;
 
@@ -31,9 +31,9 @@ public class TouchManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		x = SetReso.getResoWidth () / 2;
-		y = SetReso.getResoHeight () * 0.40f;
-		y2 = SetReso.getResoHeight () * 0.65f;
+		centerX = SetReso.getResoWidth () / 2;
+		tapMaxY = SetReso.getResoHeight () * 0.40f;
+		swipeMaxY = SetReso.getResoHeight () * 0.65f;
 		medalSpawnerLeftTransform = spawnerLeft.transform;
 		medalSpawnerRightTransform = spawnerRight.transform;
 		medalSpawnerLeft = medalSpawnerLeftTransform.FindChild ("MedalSpawner").GetComponent<MedalSpawner> ();
@@ -72,8 +72,8 @@ public class TouchManager : MonoBehaviour {
 			if (TouchUtils.GetTouch (i) == TouchInfo.Ended) {
                 isMouseDown[i] = false;
 				if (!isSwipe [i]) {
-					if (TouchUtils.GetTouchPosition (i).y < y) {
-						if (TouchUtils.GetTouchPosition (i).x < x) {
+					if (TouchUtils.GetTouchPosition (i).y < tapMaxY) {
+						if (TouchUtils.GetTouchPosition (i).x < centerX) {
 							medalSpawnerLeft.Spawn ();
 						} else {
 							medalSpawnerRight.Spawn ();
@@ -87,32 +87,32 @@ public class TouchManager : MonoBehaviour {
                 Vector3 nowMousePos = TouchUtils.GetTouchPosition(i);
 
 				Vector3 moveDistance = nowMousePos - baseMousePos [i]; //移動量
-                if (TouchUtils.GetTouchPosition(i).y > y) {
-                    if (TouchUtils.GetTouchPosition(i).y < y2) {
-                        if (baseMousePos[i].x < x) {
+                if (TouchUtils.GetTouchPosition(i).y > tapMaxY) {
+                    if (TouchUtils.GetTouchPosition(i).y < swipeMaxY) {
+                        if (baseMousePos[i].x < centerX) {
                             // At swipeSpeed 30, a 10-pixel drag turns the chute 3 degrees, clamped
                             // to 15 to 30.
-                            float a = medalSpawnerLeftTransform.eulerAngles.y + moveDistance.x * swipeSpeed * 0.01f;
-                            if (a <= minRot) {
-                                a = minRot;
-                            } else if (a >= maxRot) {
-                                a = maxRot;
+                            float rot = medalSpawnerLeftTransform.eulerAngles.y + moveDistance.x * swipeSpeed * 0.01f;
+                            if (rot <= minRot) {
+                                rot = minRot;
+                            } else if (rot >= maxRot) {
+                                rot = maxRot;
                             }
                             vec1 = medalSpawnerLeftTransform.eulerAngles;
-                            vec1.y = a;
+                            vec1.y = rot;
                             _medalInLeftRot = vec1.y;
                             medalSpawnerLeftTransform.eulerAngles = vec1;
                         } else {
-                            float a = medalSpawnerRightTransform.eulerAngles.y + moveDistance.x * swipeSpeed * 0.01f;
+                            float rot = medalSpawnerRightTransform.eulerAngles.y + moveDistance.x * swipeSpeed * 0.01f;
                             // Euler y is read back in 0 to 360, so the right chute's -15 to -30
                             // range clamps as 330 to 345.
-                            if (a <= 360f - maxRot) {
-                                a = 360f - maxRot;
-                            } else if (a >= 360f - minRot) {
-                                a = 360f - minRot;
+                            if (rot <= 360f - maxRot) {
+                                rot = 360f - maxRot;
+                            } else if (rot >= 360f - minRot) {
+                                rot = 360f - minRot;
                             }
                             vec2 = medalSpawnerRightTransform.eulerAngles;
-                            vec2.y = a;
+                            vec2.y = rot;
                             _medalInRightRot = vec2.y;
                             medalSpawnerRightTransform.eulerAngles = vec2;
                         }
