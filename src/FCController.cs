@@ -159,20 +159,20 @@ public class FCController : MonoBehaviour
             fc_yaku_prob_level = MyRandom.RandomBool(20) ? 1 : 0;
 
             // Stays true only when every pocket 1 to 9 drew WIN100.
-            bool isAllNotWin100 = true;
+            bool isAllWin100 = true;
 
             for (int i = 0; i < fc_yakuArray.Length - 1; i++)
             {
                 fc_yakuArray[i] = getFCYaku();
                 if (fc_yakuArray[i] != FC_YAKU.WIN100)
                 {
-                    isAllNotWin100 = false;
+                    isAllWin100 = false;
                 }
             }
 
             // Forces one or two of pockets 1 to 9 to JPUR or SG. Two draws may pick the same
             // index, and the integer Range(0, 9) never reaches pocket 10.
-            if (isAllNotWin100)
+            if (isAllWin100)
             {
                 if (MyRandom.RandomBool(20))
                 {
